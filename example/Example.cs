@@ -220,6 +220,7 @@ public static class Example
         Button("Restart", loader.RestartScence);
         Button("Next", loader.NextScence);
         Button("Retry", loader.RestartScenceLevelFailed);
+        Button("Garage", () => loader.changeLevel(1));
         Obj("RCCResetScene").AddComponent<RCCResetScene>();
 
         var brakes = Obj("RCC_AIBrakeZonesContainer").AddComponent<RCC_AIBrakeZonesContainer>();
