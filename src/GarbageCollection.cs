@@ -27,6 +27,8 @@ public class GarbageCollection : MonoBehaviour
     private int x;
    private void Awake() {
         Adds.instance.HideAdmobBannerAd();
+        // Until a zone is entered, x is the saved truck, the one Saving_Retrieving_Vehicle_No shows.
+        x = PlayerPrefs.GetInt("VehicleNo");
     }
      private void OnTriggerEnter(Collider other)
     {

@@ -44,7 +44,7 @@ public class Saving_Retrieving_Vehicle_No : MonoBehaviour {
      void VehicleNo()
     {
 
-        for (int i = 0; i < Vehicle.Length-1 ; i++)
+        for (int i = 0; i <= Vehicle.Length-1 ; i++)
         {
 
             // The key reads 0 when never saved, so vehicle 0 is shown.

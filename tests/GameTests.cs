@@ -33,9 +33,10 @@ public class GameTests
         Engine.Frame();
     }
 
-    static void Level(int scene = 3)
+    static void Level(int scene = 3, int truck = 0)
     {
         Example.Start();
+        PlayerPrefs.SetInt("VehicleNo", truck);
         Open(scene);
     }
 
@@ -221,15 +222,18 @@ public class GameTests
     [Fact]
     public void HitsWearTheHealthDownAndFailTheLevelOnce()
     {
-        Level();
+        // The second truck, wrecked before any zone: the one that fails is held and muted.
+        Level(truck: 1);
         var health = Get<Image>("HealthBar");
         Play("hit 20");
         Assert.Equal(0.8f, health.fillAmount, 3);
 
         var log = Log("hit 50", "hit 40", "wait 1.1");
         Assert.Single(log.Split('\n'), line => line == "Adds: ShowChartboost");
-        Assert.False(Get<RCC_CarControllerV3>("Truck1").enabled);
-        Assert.Equal(RigidbodyConstraints.FreezeAll, Get<Rigidbody>("Truck1").constraints);
+        var controller = Get<RCC_CarControllerV3>("Truck2");
+        Assert.False(controller.enabled);
+        Assert.Equal(0, controller.engineSoundIdle.volume + controller.engineSoundOn.volume + controller.engineSoundOff.volume);
+        Assert.Equal(RigidbodyConstraints.FreezeAll, Get<Rigidbody>("Truck2").constraints);
         Assert.False(Get<Timer>("Timer").ChangeTime);
         Assert.Equal(At("Center"), At("LevelFailed"));
         float fill = health.fillAmount;
@@ -257,9 +261,10 @@ public class GameTests
     [Fact]
     public void PauseHoldsTheTruckAndResumeLetsItGo()
     {
-        Level();
-        var body = Get<Rigidbody>("Truck1");
-        var controller = Get<RCC_CarControllerV3>("Truck1");
+        // The second truck, paused before any zone.
+        Level(truck: 1);
+        var body = Get<Rigidbody>("Truck2");
+        var controller = Get<RCC_CarControllerV3>("Truck2");
         body.velocity = new Vector3(0, 0, 10);
         Play("click Pause", "wait 1.1");
         Assert.Equal(Vector3.zero, body.velocity);
