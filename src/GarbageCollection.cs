@@ -24,11 +24,12 @@ public class GarbageCollection : MonoBehaviour
    public Transform Out;
    public AudioClip EndAudio;
    public bool stopTruck;
-    private int x;
+    private int activeTruck;
    private void Awake() {
         Adds.instance.HideAdmobBannerAd();
-        // Until a zone is entered, x is the saved truck, the one Saving_Retrieving_Vehicle_No shows.
-        x = PlayerPrefs.GetInt("VehicleNo");
+        // Until a zone is entered, activeTruck is the saved truck, the one
+        // Saving_Retrieving_Vehicle_No shows.
+        activeTruck = PlayerPrefs.GetInt("VehicleNo");
     }
      private void OnTriggerEnter(Collider other)
     {
@@ -81,8 +82,7 @@ public class GarbageCollection : MonoBehaviour
         LeanTween.move(LevelComplete,Center,1).setEase(LeanTweenType.easeOutBack);
         // Earning must hold only digits; int.Parse throws on empty or other text, which would
         // abort the rest of this method.
-        int c = int.Parse(Earning.text.ToString());
-        PlayerPrefs.SetInt("Amount",c);
+        PlayerPrefs.SetInt("Amount",int.Parse(Earning.text));
         CompleteTime.text = StopTime.count + string.Empty;
 
     }
@@ -104,8 +104,9 @@ public class GarbageCollection : MonoBehaviour
                 StartCoroutine("CollectTrash");
                 
            }
-           // x keeps the last active truck, which Update, PlayAnim and soundOff act on.
-           x = i;
+           // activeTruck keeps the index of the last active truck, which Update, PlayAnim and
+           // soundOff act on.
+           activeTruck = i;
         }
         
                 
@@ -129,9 +130,9 @@ public class GarbageCollection : MonoBehaviour
       
        
         yield return new WaitForSeconds(1);
-        Trucks[x].transform.GetChild(0).gameObject.SetActive(false);
+        Trucks[activeTruck].transform.GetChild(0).gameObject.SetActive(false);
         
-        Anim_Trucks[x].SetActive(true);
+        Anim_Trucks[activeTruck].SetActive(true);
     }
     IEnumerator CollectTrash()
     {
@@ -150,7 +151,7 @@ public class GarbageCollection : MonoBehaviour
             {
             Trucks[i].GetComponent<RCC_CarControllerV3>().enabled = true;
             stopTruck=false;
-             x =i;
+             activeTruck =i;
             }
          }
     }
@@ -160,7 +161,7 @@ public class GarbageCollection : MonoBehaviour
      {
         // Zeroing velocity every frame holds the truck still even though its controller is
         // disabled but its Rigidbody still moves.
-        Trucks[x].GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
+        Trucks[activeTruck].GetComponent<Rigidbody>().velocity = Vector3.zero;
      }
     }
     public void DisableRCC(bool value)
@@ -181,8 +182,8 @@ public class GarbageCollection : MonoBehaviour
 
     public void soundOff()
     {
-        AudioSetting[x].engineSoundIdle.volume=0;
-          AudioSetting[x].engineSoundOn.volume=0;
-          AudioSetting[x].engineSoundOff.volume=0;
+        AudioSetting[activeTruck].engineSoundIdle.volume=0;
+          AudioSetting[activeTruck].engineSoundOn.volume=0;
+          AudioSetting[activeTruck].engineSoundOff.volume=0;
     }
 }
