@@ -2,14 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Damage holds the health left. Each hit costs the truck's speed at contact, so Health 100 and a
-/// hit at 20 leaves the bar at 0.8.
+/// Each hit takes the truck's speed at contact off healthLeft, so Health 100 and a hit at 20 leaves
+/// the bar at 0.8.
 /// </summary>
 public class DamageDealing : MonoBehaviour {
 
     public float Health;
 
-    private float Damage;
+    private float healthLeft;
 
     public Image DamageSlider;
 
@@ -33,7 +33,7 @@ public class DamageDealing : MonoBehaviour {
         // Health / Health is 1, so the bar starts full.
         DamageSlider.fillAmount = Health/Health;
 
-        Damage = Health;
+        healthLeft = Health;
 
         if (gameObject.activeSelf)
         {
@@ -46,9 +46,9 @@ public class DamageDealing : MonoBehaviour {
     {
         if (trigger)
         {
-            Damage = Damage - activeVehicle.GetComponent<Rigidbody>().velocity.magnitude;
+            healthLeft = healthLeft - activeVehicle.GetComponent<Rigidbody>().velocity.magnitude;
 
-            DamageSlider.fillAmount = Damage / Health;
+            DamageSlider.fillAmount = healthLeft / Health;
 
             // Holds the whole seconds elapsed at the latest hit, for the failed panel.
             FailedTime.text = StopTime.count + string.Empty;
@@ -61,7 +61,7 @@ public class DamageDealing : MonoBehaviour {
     {
         // Stop makes the failure sequence run once. Clearing trigger stops later collisions from
         // counting.
-        if (Damage <= 0 && Stop)
+        if (healthLeft <= 0 && Stop)
         {
             trigger = false;
 
