@@ -18,7 +18,7 @@ public class Timer : MonoBehaviour
 
     float starttime;
     int timer;
-    float tmp;
+    float timeLeftFraction;
     int game_timer;
 
     bool trigger = true;
@@ -48,11 +48,11 @@ public class Timer : MonoBehaviour
 
         
 
-        // count is whole seconds since Start. With time 60 and 45 s gone, game_timer is 15 and tmp
-        // is 0.25, which turns the ring red.
+        // count is whole seconds since Start. With time 60 and 45 s gone, game_timer is 15 and
+        // timeLeftFraction is 0.25, which turns the ring red.
         count = (int)(Time.time - starttime);
         game_timer = time - count;
-        tmp = ((float)game_timer / (float)time);
+        timeLeftFraction = (float)game_timer / time;
 
         // The fill reaches 0 only while ChangeTime updates it. trigger makes the end sequence run
         // once.
@@ -89,9 +89,9 @@ public class Timer : MonoBehaviour
 
         // The fill is last written at game_timer 0, so it stays at 0.
         if (game_timer >= 0)
-            RoundImage.fillAmount = tmp;
+            RoundImage.fillAmount = timeLeftFraction;
 
-        if (tmp <= 0.25f)
+        if (timeLeftFraction <= 0.25f)
             RoundImage.overrideSprite = RedSprite;
 
 
