@@ -68,7 +68,7 @@ public class Vehicle_Selection : MonoBehaviour
 
 
         // The first vehicle is always marked owned.
-        PlayerPrefs.SetInt(Vehicle[0].name + string.Empty, 1);
+        PlayerPrefs.SetInt(Vehicle[0].name, 1);
 
     }
 
@@ -119,7 +119,7 @@ public class Vehicle_Selection : MonoBehaviour
         Vehicle[counter].SetActive(true);
         Specification[counter].SetActive(true);
 
-        if (PlayerPrefs.GetInt(Vehicle[counter].name + string.Empty) == 0)
+        if (PlayerPrefs.GetInt(Vehicle[counter].name) == 0)
         {
             LockButton.SetActive(true);
             SelectButton.SetActive(false);
@@ -152,7 +152,7 @@ public class Vehicle_Selection : MonoBehaviour
     {
 
         // Reads the lock state of the vehicle being moved to, before counter drops.
-        if (PlayerPrefs.GetInt(Vehicle[counter - 1].name + string.Empty) == 0)
+        if (PlayerPrefs.GetInt(Vehicle[counter - 1].name) == 0)
         {
             LockButton.SetActive(true);
             SelectButton.SetActive(false);
@@ -204,9 +204,9 @@ public class Vehicle_Selection : MonoBehaviour
 
         // The price comes from the fourth child's Text. Both it and Amount must parse as integers,
         // or int.Parse throws.
-        string amount = Specification[counter].transform.GetChild(3).gameObject.GetComponent<Text>().text.ToString();
+        string amount = Specification[counter].transform.GetChild(3).gameObject.GetComponent<Text>().text;
 
-        string totalamount = Amount.text.ToString();
+        string totalamount = Amount.text;
         
         // Equal cash is enough: 500 cash buys a 500 vehicle and leaves 0.
         if (int.Parse(totalamount) >= int.Parse(amount))
@@ -214,10 +214,8 @@ public class Vehicle_Selection : MonoBehaviour
 
             LockButton.SetActive(false);
 
-            int TimePlayed = PlayerPrefs.GetInt(Vehicle[counter].name + string.Empty);
-            // The stored value is discarded; 1 marks the vehicle owned.
-            TimePlayed = 1;
-            PlayerPrefs.SetInt(Vehicle[counter].name + string.Empty, TimePlayed);
+            // 1 marks the vehicle owned.
+            PlayerPrefs.SetInt(Vehicle[counter].name, 1);
 
             int amountAfterPurchaseVehicle = int.Parse(totalamount) - int.Parse(amount);
 
