@@ -24,12 +24,12 @@ public class LevelUnLoocking : MonoBehaviour {
         {
 
             // MaxLevel reads 0 when never saved, which opens only the first button. Below 20,
-            // buttons 0 through j open. At 20 it starts from index 19.
-            int j = PlayerPrefs.GetInt("MaxLevel");
+            // buttons 0 through maxLevel open. At 20 it starts from index 19.
+            int maxLevel = PlayerPrefs.GetInt("MaxLevel");
 
-            if (j == 20)
+            if (maxLevel == 20)
             {
-                for (int e = j-1; e > -1; e--)
+                for (int e = maxLevel-1; e > -1; e--)
                 {
 
                     LevelNo[e].GetComponent<Button>().interactable = true;
@@ -39,7 +39,7 @@ public class LevelUnLoocking : MonoBehaviour {
             }
 
             else{
-                for (int e = j; e > -1; e--)
+                for (int e = maxLevel; e > -1; e--)
                 {
 
                     LevelNo[e].GetComponent<Button>().interactable = true;

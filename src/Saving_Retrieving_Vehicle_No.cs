@@ -7,10 +7,10 @@ public class Saving_Retrieving_Vehicle_No : MonoBehaviour {
 
     void Awake()
     {
-        int a = SceneManager.GetActiveScene().buildIndex;
+        int currentScene = SceneManager.GetActiveScene().buildIndex;
 
         // Only scenes at build index 3 or later restore the saved vehicle.
-        if (a >= 3)
+        if (currentScene >= 3)
         {
 
             VehicleNo();
@@ -48,9 +48,9 @@ public class Saving_Retrieving_Vehicle_No : MonoBehaviour {
         {
 
             // The key reads 0 when never saved, so vehicle 0 is shown.
-            int j = PlayerPrefs.GetInt("VehicleNo");
+            int savedVehicle = PlayerPrefs.GetInt("VehicleNo");
 
-            Vehicle[j].SetActive(true);
+            Vehicle[savedVehicle].SetActive(true);
         }
 
     }
