@@ -40,7 +40,7 @@ public class Vehicle_Selection : MonoBehaviour
     public Transform Out;
 
 
-    private bool locker = false;
+    private bool purchased = false;
 
     // Use this for initialization
     void Start()
@@ -96,14 +96,14 @@ public class Vehicle_Selection : MonoBehaviour
         }
 
 
-        // A purchase sets locker; the next frame swaps Buy for Select.
-        if (locker)
+        // A purchase sets purchased, and the next frame swaps Buy for Select.
+        if (purchased)
         {
             BuyButton.SetActive(false);
 
             SelectButton.SetActive(true);
 
-            locker = false;
+            purchased = false;
         }
 
     }
@@ -225,7 +225,7 @@ public class Vehicle_Selection : MonoBehaviour
 
             PlayerPrefs.SetInt("TotalCash", amountAfterPurchaseVehicle);
 
-            locker = true;
+            purchased = true;
 
 
         }
