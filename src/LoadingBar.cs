@@ -16,7 +16,7 @@ public class LoadingBar : MonoBehaviour {
 	AsyncOperation async;
 
     // Scene changin methode 
-	public void changeLevel(int a)
+	public void changeLevel(int levelNo)
 	{
 
 
@@ -25,7 +25,7 @@ public class LoadingBar : MonoBehaviour {
 		bar.SetActive(true);
 
 
-                StartCoroutine(LoadALevel(a));
+                StartCoroutine(LoadALevel(levelNo));
 
 
 
